@@ -221,6 +221,8 @@ public class S_SoundMachine : MonoBehaviour {
 	/// </summary>
 	public void RetrieveBGM () { // BGMを再開する
 		pState = "NOTHING";
+		AudioLowPassFilter filter = pAudioSourceBox_Jingle.GetComponent<AudioLowPassFilter>();
+		if(filter != null) filter.enabled = false;
 		if(pBGM != null ){
 			pAudioSourceBox_BGM.audio.clip = pBGM;
 			pAudioSourceBox_BGM.audio.loop = true; 
@@ -229,6 +231,28 @@ public class S_SoundMachine : MonoBehaviour {
 		}else{
 			print( "リトリーブできない。pBGMは" + pBGM );
 		}
+	}
+
+
+
+
+	
+	/// <summary>
+	/// The title's music plays on the jingle source; it goes on behind a low-pass filter until
+	/// RetrieveBGM lifts it.
+	/// </summary>
+	public void SetLowPass () { // ジングルにローパスをかける
+		AudioLowPassFilter filter = pAudioSourceBox_Jingle.GetComponent<AudioLowPassFilter>();
+		if(filter == null) filter = pAudioSourceBox_Jingle.AddComponent<AudioLowPassFilter>();
+		filter.enabled = true;
+	}
+
+
+
+
+	
+	public void MuteBGM () { // BGMを消音する（RetrieveBGMで戻る）
+		pAudioSourceBox_BGM.audio.volume = 0;
 	}
 
 
