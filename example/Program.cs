@@ -76,8 +76,7 @@ namespace Example
 					Drop(int.Parse(part[1], CultureInfo.InvariantCulture));
 					break;
 				case "screen":
-					Console.WriteLine("scene: " + Application.loadedLevelName);
-					foreach (Drawn drawn in EngineHost.Drawn) Console.WriteLine(drawn);
+					ShowScreen();
 					break;
 				case "quit":
 					return false;
@@ -86,6 +85,27 @@ namespace Example
 					break;
 			}
 			return !EngineHost.QuitRequested;
+		}
+
+		static string Show(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0:0.#} {1:0.#} {2:0.#}", v.x, v.y, v.z);
+
+		/// <summary>What a renderer would show: the scene's main camera, crane and prizes, then the GUI drawn in the last frame.</summary>
+		static void ShowScreen()
+		{
+			Console.WriteLine("scene: " + Application.loadedLevelName);
+			GameObject camera = GameObject.Find("Main Camera"), crane = GameObject.Find("Crane_root");
+			if (camera != null)
+				Console.WriteLine("camera: position " + Show(camera.transform.position) + ", angles " + Show(camera.transform.rotation.eulerAngles)
+					+ ", field of view " + camera.GetComponent<Camera>().fieldOfView.ToString("0.#", CultureInfo.InvariantCulture));
+			if (crane != null)
+			{
+				S_Crane craneScript = crane.GetComponent<S_Crane>();
+				S_PrizeManager prizes = GameObject.FindWithTag("PrizeManager").GetComponent<S_PrizeManager>();
+				Console.WriteLine("crane: " + craneScript.mode_function + " at " + Show(crane.transform.position) + ", pegs open "
+					+ craneScript.pegs.transform.localScale.x.ToString("0.##", CultureInfo.InvariantCulture));
+				Console.WriteLine("prizes: cabinet 0 " + prizes.prizeArray_0.length + ", cabinet 1 " + prizes.prizeArray_1.length);
+			}
+			foreach (Drawn drawn in EngineHost.Drawn) Console.WriteLine(drawn);
 		}
 
 		/// <summary>
