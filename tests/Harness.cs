@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using Example;
@@ -26,10 +27,12 @@ namespace Tests
 			Scenes.Boot(options, 7);
 		}
 
+		/// <summary>Every test also fails when a script threw, as Unity's console would show.</summary>
 		public void Dispose()
 		{
 			Console.SetOut(console);
 			Billing.Store.AnswerPaidForTest(false);
+			Assert.Empty(EngineHost.Errors);
 		}
 
 		/// <summary>What the game printed since the last call.</summary>
@@ -53,5 +56,20 @@ namespace Tests
 		protected static S_GameManager Manager => GameObject.Find("GameManager").GetComponent<S_GameManager>();
 
 		protected static bool Drawn(string name) => EngineHost.Drawn.Any(d => d.Kind == "texture" && d.Name == name);
+
+		protected static Hashtable PrizeRow(int index) => (Hashtable)Holder.prizeTable[index];
+
+		/// <summary>The sound machine's sources: 0 BGM, 1 jingle, 2 effects.</summary>
+		protected static AudioSource Source(int index) => Sound.transform.Cast<Transform>().ElementAt(index).GetComponent<AudioSource>();
+
+		/// <summary>The day key CheckBonus compares: (year % 100) * 1000 + day of year.</summary>
+		protected static int Today => DateTime.Now.Year % 100 * 1000 + DateTime.Now.DayOfYear;
+
+		/// <summary>From the title through the root menu to a cabinet, ready once its prizes settle.</summary>
+		protected static void EnterPlay(int cabinet)
+		{
+			Run("tap 320 400", cabinet == 1 ? "tap 150 220" : "tap 450 220", "wait 15");
+			Assert.Equal(10, Manager.gameState);
+		}
 	}
 }
