@@ -11,13 +11,13 @@ namespace UnityEngine
 {
 	public class HideInInspector : Attribute { }
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public class Object
 	{
 		internal bool destroyed;
 
-		public virtual string name { get; set; }
+		public string name { get; set; }
 
 		static bool Gone(Object o) => (object)o == null || o.destroyed;
 
@@ -44,8 +44,6 @@ namespace UnityEngine
 		internal bool asset;
 		internal readonly List<Component> components = new List<Component>();
 		readonly Transform ownTransform;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -111,7 +109,6 @@ namespace UnityEngine
 	{
 		internal GameObject owner;
 
-		public override string name { get => owner?.name; set => owner.name = value; }
 		public GameObject gameObject => owner;
 		public Transform transform => owner.transform;
 		public Renderer renderer => owner.renderer;

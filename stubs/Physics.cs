@@ -33,7 +33,7 @@ namespace UnityEngine
 		public void MovePosition(Vector3 target) => transform.position = target;
 	}
 
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
@@ -49,9 +49,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal virtual Vector3 WorldCenter => transform.position;
-		internal virtual bool Holds(Vector3 point) => false;
-		internal virtual float? Hit(Ray ray) => null;
+		internal abstract Vector3 WorldCenter { get; }
+		internal abstract bool Holds(Vector3 point);
+		internal abstract float? Hit(Ray ray);
 	}
 
 	public sealed class BoxCollider : Collider

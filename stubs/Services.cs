@@ -19,7 +19,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup => (float)Engine.realtime;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) => Engine.touches[index];
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill }
 
 	public sealed class GUIStyle
 	{
