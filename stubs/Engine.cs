@@ -243,7 +243,7 @@ namespace UnityEngine
 			if (!methods.TryGetValue((b.GetType(), methodName), out MethodInfo m))
 			{
 				m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-					.Where(x => x.Name == methodName && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length == (value == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
+					.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length <= 1);
 				methods[(b.GetType(), methodName)] = m;
 			}
 			if (m == null) return;
