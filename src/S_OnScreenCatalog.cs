@@ -613,7 +613,7 @@ public class S_OnScreenCatalog : MonoBehaviour
             this.pGUITexture.gameObject.active = false;
             this.pCamera.gameObject.active = false;
             this.pLight.gameObject.active = false;
-            this.pAnimeTransform.gameObject.active = true;
+            this.pAnimeTransform.gameObject.active = false;
 
             //BGM
             if (this.pBGM != null)

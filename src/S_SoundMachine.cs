@@ -88,11 +88,12 @@ public class S_SoundMachine : MonoBehaviour {
 
 	public void Start(){
 
-		// If no ValueHolder is found, only a message is printed and the next line throws on the
-		// null holder.
+		// If no ValueHolder is found, only a message is printed and the sound settings wait for
+		// ToggleMute, which looks the holder up again.
 		GameObject vh = GameObject.FindWithTag( "ValueHolder" );
 		if (vh == null) print( "SoundMachine:バリューホルダが見つからないよ！" );
 		else gValueHolder = vh.GetComponent(typeof(S_ValueHolder)) as S_ValueHolder;
+		if (gValueHolder == null) return;
 
 		// Pausing the listener and zeroing volume together fully mutes; unmuting restores the
 		// stored volume.
@@ -154,8 +155,8 @@ public class S_SoundMachine : MonoBehaviour {
 
 
 	/// <summary>
-	/// A null clip does nothing; the same clip restarts only if it has stopped or is fading, so
-	/// repeat calls don't cut in.
+	/// A null clip does nothing; the same clip restarts only if it has stopped, is fading or a sub
+	/// BGM has taken the source, so repeat calls don't cut in.
 	/// </summary>
 	public void PlayBGM( AudioClip theBGM ){		//	BGMを再生する 
 
@@ -174,6 +175,7 @@ public class S_SoundMachine : MonoBehaviour {
 				} else { // 同じBGMだったら、
 					if( !pAudioSourceBox_BGM.audio.isPlaying ) willPlay = true; // 止まっていたら
 					else if(pState == "FADEOUT") willPlay = true; // フェードアウト中だったら
+					else if(pAudioSourceBox_BGM.audio.clip != pBGM) willPlay = true; // サブBGMが流れていたら
 				}
 
 			}
@@ -327,6 +329,7 @@ public class S_SoundMachine : MonoBehaviour {
 	/// Call after changing toggleSound or soundVolume; it applies the same rule as Start.
 	/// </summary>
 	public void ToggleMute(){// サウンドトグルボタンが入ると
+		if (gValueHolder == null) gValueHolder = GameObject.FindWithTag( "ValueHolder" ).GetComponent(typeof(S_ValueHolder)) as S_ValueHolder;
 		AudioListener.pause = !gValueHolder.toggleSound;
 		if( gValueHolder.toggleSound )AudioListener.volume = gValueHolder.soundVolume;
 		else AudioListener.volume = 0;

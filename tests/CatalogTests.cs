@@ -28,6 +28,7 @@ namespace Tests
 			Assert.False(Holder.open_details || Holder.open_catalog);
 			Assert.Equal(Holder.timeScale, Time.timeScale);
 			Assert.Empty(Shown());
+			Assert.False(Catalog.pAnimeTransform.gameObject.active);
 		}
 
 		[Fact]

@@ -73,6 +73,9 @@ namespace Tests
 			Printed();
 			Sound.PlayBGM(bgm.clip);
 			Assert.Equal(string.Empty, Printed());
+			Sound.PlaySubBGM(new AudioClip { name = "sub" });
+			Sound.PlayBGM(Sound.pBGM);
+			Assert.Equal("snd/BGM/ready_0", bgm.clip.name);
 
 			Run("tap 575 890");
 			Assert.Equal(0, bgm.volume);
@@ -101,6 +104,25 @@ namespace Tests
 			Run("tap 590 775");
 			Assert.False(AudioListener.pause);
 			Assert.Equal(0.25f, AudioListener.volume, 3);
+		}
+
+		[Fact]
+		public void SoundSettingsWaitForAHolderTheSceneLacks()
+		{
+			EngineHost.Reset(7);
+			EngineHost.AddScene("Bare", () =>
+			{
+				GameObject sourceBox = EngineHost.Asset(new GameObject("Pf_AudioSource_box"));
+				sourceBox.AddComponent<AudioSource>();
+				GameObject soundMachine = new GameObject("SoundMachine") { tag = "SoundMachine" };
+				soundMachine.AddComponent<S_SoundMachine>().Pf_AudioSource_box = sourceBox;
+			});
+			EngineHost.Load("Bare");
+			EngineHost.Frame(null, new Touch[0]);
+			Assert.Empty(EngineHost.Errors);
+			new GameObject("ValueHolder") { tag = "ValueHolder" }.AddComponent<S_ValueHolder>().toggleSound = false;
+			Sound.ToggleMute();
+			Assert.True(AudioListener.pause);
 		}
 	}
 }
