@@ -95,6 +95,9 @@ public class S_ValueHolder : MonoBehaviour
 	[HideInInspector] public int	open_cutIn_bonus;		// 1 coins, 2 prize reset, 3 both, 4 got all
 	[HideInInspector] public int	open_howTo;
 
+	// The prize table's columns that change in play, in the order they are saved.
+	static readonly string[] savedColumns = { "own", "size_max", "size_min", "crown_max", "crown_min" };
+
 	public virtual void Awake()
 	{
 		DontDestroyOnLoad(transform.gameObject);
@@ -152,8 +155,7 @@ public class S_ValueHolder : MonoBehaviour
 		lastDay_bonusCoin = PlayerPrefs.GetInt("lastDay_bonusCoin", lastDay_bonusCoin);
 		lastDay_bonusPrize = PlayerPrefs.GetInt("lastDay_bonusPrize", lastDay_bonusPrize);
 
-		// Saved columns of the table: rows split by "_", columns by ",", in the order SetPlayerPrefs writes them.
-		string[] columns = { "own", "size_max", "size_min", "crown_max", "crown_min" };
+		// Saved columns of the table: rows split by "_", columns by ",".
 		string saved = PlayerPrefs.GetString("prizeTable", string.Empty);
 		if (saved != string.Empty)
 		{
@@ -162,7 +164,7 @@ public class S_ValueHolder : MonoBehaviour
 			{
 				string[] cell = rows[i].Split(',');
 				Hashtable entry = (Hashtable)prizeTable[i];
-				for (int c = 0; c < columns.Length && c < cell.Length; c++) entry[columns[c]] = UnityBuiltins.parseInt(cell[c]);
+				for (int c = 0; c < savedColumns.Length && c < cell.Length; c++) entry[savedColumns[c]] = UnityBuiltins.parseInt(cell[c]);
 			}
 		}
 
@@ -204,13 +206,12 @@ public class S_ValueHolder : MonoBehaviour
 			case "lastDay_bonusCoin":		PlayerPrefs.SetInt(key, lastDay_bonusCoin); break;
 			case "lastDay_bonusPrize":		PlayerPrefs.SetInt(key, lastDay_bonusPrize); break;
 			case "prizeTable":
-				string[] columns = { "own", "size_max", "size_min", "crown_max", "crown_min" };
 				string text = string.Empty;
 				for (int i = 0; i < prizeTable.length; i++)
 				{
 					Hashtable entry = (Hashtable)prizeTable[i];
 					if (0 < i) text += "_";
-					for (int c = 0; c < columns.Length; c++) text += (0 < c ? "," : string.Empty) + entry[columns[c]];
+					for (int c = 0; c < savedColumns.Length; c++) text += (0 < c ? "," : string.Empty) + entry[savedColumns[c]];
 				}
 				PlayerPrefs.SetString(key, text);
 				break;
