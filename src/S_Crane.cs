@@ -102,12 +102,12 @@ public class S_Crane : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Reset()
 	{
-		float num = (float)this.max_x;
+		float homeX = this.max_x;
 		if (this.gValueHolder.gameType == 1)
 		{
-			num *= -1f;
+			homeX *= -1f;
 		}
-		this.InitPosition(new UnityEngine.Vector3(num, this.defaultY, (float)this.min_z));
+		this.InitPosition(new UnityEngine.Vector3(homeX, this.defaultY, this.min_z));
 		this.SetOperation("idol");
 	}
 
@@ -117,7 +117,7 @@ public class S_Crane : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		bool flag = default(bool);
+		bool arrived = default(bool);
 		switch (this.mode_function)
 		{
 		case "idol":
@@ -130,17 +130,17 @@ public class S_Crane : UnityEngine.MonoBehaviour
 				// gameType 0 moves toward -X and stops at min_x; gameType 1 moves toward +X and
 				// stops at -min_x.
 				this.rigidbody.MovePosition(this.rigidbody.position + UnityEngine.Vector3.left * this.speed_h * UnityEngine.Time.fixedDeltaTime);
-				if (!(this.rigidbody.position.x > (float)this.min_x))
+				if (!(this.rigidbody.position.x > this.min_x))
 				{
-					this.rigidbody.MovePosition(new UnityEngine.Vector3((float)this.min_x, this.rigidbody.position.y, this.rigidbody.position.z));
+					this.rigidbody.MovePosition(new UnityEngine.Vector3(this.min_x, this.rigidbody.position.y, this.rigidbody.position.z));
 				}
 			}
 			else
 			{
 				this.rigidbody.MovePosition(this.rigidbody.position + UnityEngine.Vector3.right * this.speed_h * UnityEngine.Time.fixedDeltaTime);
-				if (!((float)(-this.min_x) > this.rigidbody.position.x))
+				if (!(-this.min_x > this.rigidbody.position.x))
 				{
-					this.rigidbody.MovePosition(new UnityEngine.Vector3((float)(-this.min_x), this.rigidbody.position.y, this.rigidbody.position.z));
+					this.rigidbody.MovePosition(new UnityEngine.Vector3(-this.min_x, this.rigidbody.position.y, this.rigidbody.position.z));
 				}
 			}
 			break;
@@ -148,9 +148,9 @@ public class S_Crane : UnityEngine.MonoBehaviour
 			break;
 		case "goZ":
 			this.rigidbody.MovePosition(this.rigidbody.position + UnityEngine.Vector3.forward * this.speed_h * UnityEngine.Time.fixedDeltaTime);
-			if (!((float)this.max_z > this.rigidbody.position.z))
+			if (!(this.max_z > this.rigidbody.position.z))
 			{
-				this.rigidbody.MovePosition(new UnityEngine.Vector3(this.rigidbody.position.x, this.rigidbody.position.y, (float)this.max_z));
+				this.rigidbody.MovePosition(new UnityEngine.Vector3(this.rigidbody.position.x, this.rigidbody.position.y, this.max_z));
 			}
 			break;
 		case "down":
@@ -159,16 +159,14 @@ public class S_Crane : UnityEngine.MonoBehaviour
 		{
 			// Pegs close at 0.2 scale units per second and stop at 0.1; from 1.0 that takes 4.5
 			// seconds.
-			float x = this.pegs.transform.localScale.x - 0.2f * UnityEngine.Time.fixedDeltaTime;
 			UnityEngine.Vector3 localScale = this.pegs.transform.localScale;
-			localScale.x = x;
+			localScale.x -= 0.2f * UnityEngine.Time.fixedDeltaTime;
 			this.pegs.transform.localScale = localScale;
 			if (!(this.pegs.transform.localScale.x > 0.1f))
 			{
-				float x2 = 0.1f;
-				UnityEngine.Vector3 localScale2 = this.pegs.transform.localScale;
-				localScale2.x = x2;
-				this.pegs.transform.localScale = localScale2;
+				localScale = this.pegs.transform.localScale;
+				localScale.x = 0.1f;
+				this.pegs.transform.localScale = localScale;
 				this.gGameManager.SetGameState(80);
 			}
 			break;
@@ -176,21 +174,19 @@ public class S_Crane : UnityEngine.MonoBehaviour
 		case "up":
 		{
 			// Rise speed is 4 units per second, 16 while bt_FF_state is at least 1.
-			float num = 4f;
-			if ((float)this.gGameManager.bt_FF_state >= 1f)
+			float riseSpeed = 4f;
+			if (this.gGameManager.bt_FF_state >= 1f)
 			{
-				num *= 4f;
+				riseSpeed *= 4f;
 			}
-			float y = this.gameObject.transform.position.y + num * UnityEngine.Time.fixedDeltaTime;
 			UnityEngine.Vector3 position = this.gameObject.transform.position;
-			position.y = y;
+			position.y += riseSpeed * UnityEngine.Time.fixedDeltaTime;
 			this.gameObject.transform.position = position;
 			if (!(this.defaultY > this.gameObject.transform.position.y))
 			{
-				float y2 = this.defaultY;
-				UnityEngine.Vector3 position2 = this.gameObject.transform.position;
-				position2.y = y2;
-				this.gameObject.transform.position = position2;
+				position = this.gameObject.transform.position;
+				position.y = this.defaultY;
+				this.gameObject.transform.position = position;
 				this.gGameManager.SetGameState(90);
 			}
 			break;
@@ -199,58 +195,58 @@ public class S_Crane : UnityEngine.MonoBehaviour
 		{
 			// Stays true only if both X and Z are already at home this step, so state 100 is sent
 			// only once both axes have arrived.
-			flag = true;
-			float num = this.speed_h;
+			arrived = true;
+			float speed = this.speed_h;
 			// springReduction is scaled here but not applied anywhere in this phase.
-			float num2 = this.springReduction;
-			if ((float)this.gGameManager.bt_FF_state >= 1f)
+			float reduction = this.springReduction;
+			if (this.gGameManager.bt_FF_state >= 1f)
 			{
-				num *= 4f;
-				num2 *= 4f;
+				speed *= 4f;
+				reduction *= 4f;
 			}
-			float num3 = this.rigidbody.position.x;
+			float x = this.rigidbody.position.x;
 			if (this.gValueHolder.gameType == 0)
 			{
-				if (!(num3 >= (float)this.max_x))
+				if (!(x >= this.max_x))
 				{
-					num3 += num * UnityEngine.Time.fixedDeltaTime;
-					if (!((float)this.max_x > num3))
+					x += speed * UnityEngine.Time.fixedDeltaTime;
+					if (!(this.max_x > x))
 					{
-						num3 = (float)this.max_x;
+						x = this.max_x;
 					}
 					else
 					{
-						flag = false;
+						arrived = false;
 					}
 				}
 			}
-			else if (!((float)(-this.max_x) >= num3))
+			else if (!(-this.max_x >= x))
 			{
-				num3 -= num * UnityEngine.Time.fixedDeltaTime;
-				if (!(num3 > (float)(-this.max_x)))
+				x -= speed * UnityEngine.Time.fixedDeltaTime;
+				if (!(x > -this.max_x))
 				{
-					num3 = (float)(-this.max_x);
+					x = -this.max_x;
 				}
 				else
 				{
-					flag = false;
+					arrived = false;
 				}
 			}
-			float num4 = this.rigidbody.position.z;
-			if (!((float)this.min_z >= num4))
+			float z = this.rigidbody.position.z;
+			if (!(this.min_z >= z))
 			{
-				num4 -= num * UnityEngine.Time.fixedDeltaTime;
-				if (!(num4 > (float)this.min_z))
+				z -= speed * UnityEngine.Time.fixedDeltaTime;
+				if (!(z > this.min_z))
 				{
-					num4 = (float)this.min_z;
+					z = this.min_z;
 				}
 				else
 				{
-					flag = false;
+					arrived = false;
 				}
 			}
-			this.rigidbody.MovePosition(new UnityEngine.Vector3(num3, this.rigidbody.position.y, num4));
-			if (flag)
+			this.rigidbody.MovePosition(new UnityEngine.Vector3(x, this.rigidbody.position.y, z));
+			if (arrived)
 			{
 				this.gGameManager.SetGameState(100);
 			}
@@ -260,21 +256,19 @@ public class S_Crane : UnityEngine.MonoBehaviour
 		{
 			// Pegs reopen at 0.1 scale per second, 0.4 while bt_FF_state is at least 1; from 0.1
 			// to 1.0 takes 9 or 2.25 seconds.
-			float num = 0.1f;
-			if ((float)this.gGameManager.bt_FF_state >= 1f)
+			float openSpeed = 0.1f;
+			if (this.gGameManager.bt_FF_state >= 1f)
 			{
-				num *= 4f;
+				openSpeed *= 4f;
 			}
-			float x = this.pegs.transform.localScale.x + num * UnityEngine.Time.fixedDeltaTime;
 			UnityEngine.Vector3 localScale = this.pegs.transform.localScale;
-			localScale.x = x;
+			localScale.x += openSpeed * UnityEngine.Time.fixedDeltaTime;
 			this.pegs.transform.localScale = localScale;
 			if (!(1f > this.pegs.transform.localScale.x))
 			{
-				float x2 = 1f;
-				UnityEngine.Vector3 localScale2 = this.pegs.transform.localScale;
-				localScale2.x = x2;
-				this.pegs.transform.localScale = localScale2;
+				localScale = this.pegs.transform.localScale;
+				localScale.x = 1f;
+				this.pegs.transform.localScale = localScale;
 				this.gGameManager.SetGameState(10);
 			}
 			break;
@@ -283,11 +277,11 @@ public class S_Crane : UnityEngine.MonoBehaviour
 		// Shaft follows the neck and stretches with depth: neck at height 30 gives scale
 		// (60-30)/60 = 0.5; above 60 the scale turns negative.
 		this.shaft.transform.position = this.neck.transform.position;
-		float num5 = 60f - this.shaft.transform.position.y;
-		num5 /= 60f;
-		UnityEngine.Vector3 localScale3 = this.shaft.transform.localScale;
-		localScale3.y = num5;
-		this.shaft.transform.localScale = localScale3;
+		float stretch = 60f - this.shaft.transform.position.y;
+		stretch /= 60f;
+		UnityEngine.Vector3 shaftScale = this.shaft.transform.localScale;
+		shaftScale.y = stretch;
+		this.shaft.transform.localScale = shaftScale;
 	}
 
 	/// <summary>
@@ -320,29 +314,27 @@ public class S_Crane : UnityEngine.MonoBehaviour
 		this.pegs.rigidbody.angularVelocity = new UnityEngine.Vector3(0f, 0f, 0f);
 		this.arm_L.rigidbody.angularVelocity = new UnityEngine.Vector3(0f, 0f, 0f);
 		this.arm_R.rigidbody.angularVelocity = new UnityEngine.Vector3(0f, 0f, 0f);
-		float num = this.initialSpringValue;
 		UnityEngine.JointSpring hingeJointSpring = this.arm_L.rigidbody.hingeJoint.spring;
-		hingeJointSpring.spring = num;
+		hingeJointSpring.spring = this.initialSpringValue;
 		this.arm_L.rigidbody.hingeJoint.spring = hingeJointSpring;
-		num = this.initialSpringValue;
 		hingeJointSpring = this.arm_R.rigidbody.hingeJoint.spring;
-		hingeJointSpring.spring = num;
+		hingeJointSpring.spring = this.initialSpringValue;
 		this.arm_R.rigidbody.hingeJoint.spring = hingeJointSpring;
 	}
 
 	public virtual void SetOperation(string theOperation)
 	{
 		this.mode_function = theOperation;
-		string text = this.mode_function;
-		if (text != null)
+		string mode = this.mode_function;
+		if (mode != null)
 		{
-			if (!(text == "idol"))
+			if (!(mode == "idol"))
 			{
-				if (!(text == "ready"))
+				if (!(mode == "ready"))
 				{
-					if (!(text == "goX") && !(text == "stopX") && !(text == "goZ"))
+					if (!(mode == "goX") && !(mode == "stopX") && !(mode == "goZ"))
 					{
-						if (text == "down")
+						if (mode == "down")
 						{
 							// Only vertical motion and neck sway stay free, so the crane falls
 							// under gravity straight down.
@@ -361,7 +353,7 @@ public class S_Crane : UnityEngine.MonoBehaviour
 							this.pegs.rigidbody.velocity = new UnityEngine.Vector3(0f, 0f, 0f);
 							this.pegs.rigidbody.angularVelocity = new UnityEngine.Vector3(0f, 0f, 0f);
 						}
-						else if (text == "catch")
+						else if (mode == "catch")
 						{
 							this.timer = 0f;
 							// Freezing the body lets the closing pegs pull the arms in without the
@@ -369,140 +361,138 @@ public class S_Crane : UnityEngine.MonoBehaviour
 							this.rigidbody.isKinematic = true;
 							this.neck.rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
 						}
-						else if (!(text == "dive"))
+						else if (!(mode == "dive"))
 						{
-							if (text == "up")
+							if (mode == "up")
 							{
 							}
-							else if (text == "return")
+							else if (mode == "return")
 							{
-								int num = 0;
+								int gripLevel = 0;
 								// Share of prize kinds owned out of the table size; 3 of 10 gives
 								// 0.3. A zero-length table gives infinity or NaN.
-								float num2 = UnityBuiltins.parseFloat(this.gValueHolder.ownKindNum) / (float)this.gValueHolder.prizeTable.length;
-								int num3;
-								int num4;
-								int num5;
+								float ownedShare = UnityBuiltins.parseFloat(this.gValueHolder.ownKindNum) / this.gValueHolder.prizeTable.length;
+								int playCount;
+								int minPlays;
+								int missLimit;
 								if (this.gValueHolder.gameType == 0)
 								{
-									num3 = this.gValueHolder.playcount_0;
-									num4 = 10;
-									if (!(num2 >= 0.1f))
+									playCount = this.gValueHolder.playcount_0;
+									minPlays = 10;
+									if (!(ownedShare >= 0.1f))
 									{
-										num5 = 4;
+										missLimit = 4;
 									}
-									else if (!(num2 >= 0.5f))
+									else if (!(ownedShare >= 0.5f))
 									{
-										num5 = 6;
+										missLimit = 6;
 									}
 									else
 									{
-										num5 = 8;
+										missLimit = 8;
 									}
 								}
 								else
 								{
-									num3 = this.gValueHolder.playcount_1;
-									num4 = 15;
-									if (!(num2 >= 0.1f))
+									playCount = this.gValueHolder.playcount_1;
+									minPlays = 15;
+									if (!(ownedShare >= 0.1f))
 									{
-										num5 = 3;
+										missLimit = 3;
 									}
-									else if (!(num2 >= 0.3f))
+									else if (!(ownedShare >= 0.3f))
 									{
-										num5 = 5;
+										missLimit = 5;
 									}
-									else if (!(num2 >= 0.5f))
+									else if (!(ownedShare >= 0.5f))
 									{
-										num5 = 8;
+										missLimit = 8;
 									}
 									else
 									{
-										num5 = 12;
+										missLimit = 12;
 									}
 								}
 								// Grip reduction only starts once plays exceed 10 (type 0) or 15
 								// (type 1) and misses in a row are no more than the limit;
-								// otherwise num stays 0, the strongest carry grip.
-								if (num3 > num4 && num5 >= this.gValueHolder.playcount_noprize)
+								// otherwise gripLevel stays 0, the strongest carry grip.
+								if (playCount > minPlays && missLimit >= this.gValueHolder.playcount_noprize)
 								{
-									float num7;
-									float num8;
-									float num6;
+									float level2From;
+									float level3From;
+									float level1From;
 									// Thresholds split one random draw into grip levels 0 to 3;
 									// with share below 0.1, 30% keep double grip and 10% get none.
 									// The higher the share, the more weak grips.
-									if (!(num2 >= 0.1f))
+									if (!(ownedShare >= 0.1f))
 									{
-										num6 = 0.3f;
-										num7 = 0.6f;
-										num8 = 1.1f;
+										level1From = 0.3f;
+										level2From = 0.6f;
+										level3From = 1.1f;
 									}
-									else if (!(num2 >= 0.3f))
+									else if (!(ownedShare >= 0.3f))
 									{
-										num6 = 0.1f;
-										num7 = 0.5f;
-										num8 = 0.8f;
+										level1From = 0.1f;
+										level2From = 0.5f;
+										level3From = 0.8f;
 									}
-									else if (!(num2 >= 0.5f))
+									else if (!(ownedShare >= 0.5f))
 									{
-										num6 = 0f;
-										num7 = 0.6f;
-										num8 = 0.7f;
-									}
-									else
-									{
-										num6 = 0f;
-										num7 = 0.3f;
-										num8 = 0.5f;
-									}
-									float value = UnityEngine.Random.value;
-									if (!(value >= num6))
-									{
-										num = 0;
-									}
-									else if (!(value >= num7))
-									{
-										num = 1;
-									}
-									else if (!(value >= num8))
-									{
-										num = 2;
+										level1From = 0f;
+										level2From = 0.6f;
+										level3From = 0.7f;
 									}
 									else
 									{
-										num = 3;
+										level1From = 0f;
+										level2From = 0.3f;
+										level3From = 0.5f;
+									}
+									float draw = UnityEngine.Random.value;
+									if (!(draw >= level1From))
+									{
+										gripLevel = 0;
+									}
+									else if (!(draw >= level2From))
+									{
+										gripLevel = 1;
+									}
+									else if (!(draw >= level3From))
+									{
+										gripLevel = 2;
+									}
+									else
+									{
+										gripLevel = 3;
 									}
 								}
-								float num11;
+								float spring;
 								// Grip levels map to 400, 200, 100 or 0 spring on both arms.
-								if (num == 0)
+								if (gripLevel == 0)
 								{
-									num11 = this.carryingSpringValue * 2f;
+									spring = this.carryingSpringValue * 2f;
 								}
-								else if (num == 1)
+								else if (gripLevel == 1)
 								{
-									num11 = this.carryingSpringValue;
+									spring = this.carryingSpringValue;
 								}
-								else if (num == 2)
+								else if (gripLevel == 2)
 								{
-									num11 = this.carryingSpringValue / 2f;
+									spring = this.carryingSpringValue / 2f;
 								}
 								else
 								{
-									num11 = 0f;
+									spring = 0f;
 								}
-								float num12 = num11;
 								UnityEngine.JointSpring hingeJointSpring = this.arm_L.rigidbody.hingeJoint.spring;
-								hingeJointSpring.spring = num12;
+								hingeJointSpring.spring = spring;
 								this.arm_L.rigidbody.hingeJoint.spring = hingeJointSpring;
-								num12 = num11;
 								hingeJointSpring = this.arm_R.rigidbody.hingeJoint.spring;
-								hingeJointSpring.spring = num12;
+								hingeJointSpring.spring = spring;
 								this.arm_R.rigidbody.hingeJoint.spring = hingeJointSpring;
-								UnityEngine.MonoBehaviour.print("アームのスプリングを" + num11 + "にします");
+								UnityEngine.MonoBehaviour.print("アームのスプリングを" + spring + "にします");
 							}
-							else if (text == "open")
+							else if (mode == "open")
 							{
 							}
 						}
@@ -511,12 +501,12 @@ public class S_Crane : UnityEngine.MonoBehaviour
 				else
 				{
 					// "ready" puts the crane home at once instead of driving it there.
-					float num13 = (float)this.max_x;
+					float homeX = this.max_x;
 					if (this.gValueHolder.gameType == 1)
 					{
-						num13 *= -1f;
+						homeX *= -1f;
 					}
-					this.InitPosition(new UnityEngine.Vector3(num13, this.defaultY, (float)this.min_z));
+					this.InitPosition(new UnityEngine.Vector3(homeX, this.defaultY, this.min_z));
 				}
 			}
 		}
