@@ -17,9 +17,9 @@ public class S_Blinker : UnityEngine.MonoBehaviour
 	{
 		this.color_off = UnityEngine.Color.white;
 		// Components above 1 brighten the material beyond its texture colour.
-		this.color_bright_h = new UnityEngine.Color(1.5f, 1.5f, 1.5f, (float)1);
-		this.color_bright_m = new UnityEngine.Color(1.3f, 1.3f, 1.2f, (float)1);
-		this.color_dark = new UnityEngine.Color(0.8f, 0.8f, 0.8f, (float)1);
+		this.color_bright_h = new UnityEngine.Color(1.5f, 1.5f, 1.5f, 1f);
+		this.color_bright_m = new UnityEngine.Color(1.3f, 1.3f, 1.2f, 1f);
+		this.color_dark = new UnityEngine.Color(0.8f, 0.8f, 0.8f, 1f);
 	}
 
 	public virtual void Start()
@@ -34,8 +34,8 @@ public class S_Blinker : UnityEngine.MonoBehaviour
 			// Fraction runs 0 to 1 and back over 2*pDuration seconds, so state 1 cycles dark to
 			// medium and back every 4 seconds. Only states 1 to 4 set a nonzero pDuration; an
 			// unknown nonzero state keeps the last one.
-			float time = UnityEngine.Mathf.PingPong(UnityEngine.Time.time, this.pDuration) / this.pDuration;
-			this.renderer.material.color = UnityEngine.Color.Lerp(this.pStart, this.pEnd, time);
+			float fraction = UnityEngine.Mathf.PingPong(UnityEngine.Time.time, this.pDuration) / this.pDuration;
+			this.renderer.material.color = UnityEngine.Color.Lerp(this.pStart, this.pEnd, fraction);
 		}
 	}
 

@@ -189,20 +189,20 @@ public class S_ChangeTexture : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int i = 0;
 		int length = this.gameObject.renderer.materials.Length;
-		while (num < length)
+		while (i < length)
 		{
 			// Reading renderer.materials gives this renderer its own material instances, so the
 			// change does not spread to other objects sharing the material.
-			UnityEngine.Material material = this.gameObject.renderer.materials[num];
+			UnityEngine.Material material = this.gameObject.renderer.materials[i];
 			// Only materials that already have a main texture are swapped; untextured materials
 			// keep their look.
 			if (material.mainTexture != null)
 			{
 				material.mainTexture = (UnityEngine.Texture)RuntimeServices.Coerce(this.textureArray[theIndex], typeof(UnityEngine.Texture));
 			}
-			num++;
+			i++;
 		}
 	}
 
