@@ -185,22 +185,22 @@ public class S_Menu : MonoBehaviour
     {
       int i;
 
-      int valueL;
-      int valueR;
+      int remaining;
+      int digit;
 
       float w;
       float h;
-      float Bw;
+      float buttonX;
       Texture t;
 
       GameObject camera_object;
-      AudioListener audioListeners;
+      AudioListener audioListener;
       
       
-      float gw;
-      int r;
-      float wr;
-      float wp;
+      float digitY;
+      int digitRightX;
+      float digitW;
+      float digitH;
       
       
 
@@ -221,43 +221,43 @@ public class S_Menu : MonoBehaviour
 			// Digits are drawn from the rightmost slot leftwards, 24 units apart, for at most 8
 			// digits. The body runs before the break check, so a count of 0 still draws one "0".
 			// Example: 1234 draws 4, 3, 2, 1 at x = 216, 192, 168 and 144.
-			valueL=gValueHolder.coins;
-			r=216;
-			gw = 10 *gValueHolder.Hi_h;
-			wr = 24 *gValueHolder.Hi_w;
-			wp = 40 *gValueHolder.Hi_h;
+			remaining=gValueHolder.coins;
+			digitRightX=216;
+			digitY = 10 *gValueHolder.Hi_h;
+			digitW = 24 *gValueHolder.Hi_w;
+			digitH = 40 *gValueHolder.Hi_h;
 			
 			
 			for(i=0;i!=8;i++)
 			{
-				valueR=valueL%10;
-				t = pNumArray_24x40[valueR] as Texture;
-				GUI.DrawTexture(new Rect((r-i*24)*gValueHolder.Hi_w,gw,wr,wp), t);
+				digit=remaining%10;
+				t = pNumArray_24x40[digit] as Texture;
+				GUI.DrawTexture(new Rect((digitRightX-i*24)*gValueHolder.Hi_w,digitY,digitW,digitH), t);
 				// Subtracting the last digit first makes the division exact, e.g. 1234 becomes
 				// 1230 and then 123.
-				valueL -= valueR;
-				valueL /= 10;
-				if(valueL<=0)break;
+				remaining -= digit;
+				remaining /= 10;
+				if(remaining<=0)break;
 			}
       GUI.EndGroup();
       
       
       // The menu and sound buttons are hidden while any shop, catalog, details, cut-in, bonus or
       // how-to overlay is open, so they cannot be pressed over it.
-      bool open_bt_menu=false;
-      if(gValueHolder.open_shopping)open_bt_menu=true;
-      else if(gValueHolder.open_catalog)open_bt_menu=true;
-      else if(gValueHolder.open_details)open_bt_menu=true;
-      else if(gValueHolder.open_cutIn_money)open_bt_menu=true;
-      else if(gValueHolder.open_cutIn_noad)open_bt_menu=true;
-      else if(gValueHolder.open_cutIn_addcoins)open_bt_menu=true;
-      else if(0<gValueHolder.open_cutIn_bonus)open_bt_menu=true;
-      else if(0<gValueHolder.open_howTo)open_bt_menu=true;
+      bool hide_bt_menu=false;
+      if(gValueHolder.open_shopping)hide_bt_menu=true;
+      else if(gValueHolder.open_catalog)hide_bt_menu=true;
+      else if(gValueHolder.open_details)hide_bt_menu=true;
+      else if(gValueHolder.open_cutIn_money)hide_bt_menu=true;
+      else if(gValueHolder.open_cutIn_noad)hide_bt_menu=true;
+      else if(gValueHolder.open_cutIn_addcoins)hide_bt_menu=true;
+      else if(0<gValueHolder.open_cutIn_bonus)hide_bt_menu=true;
+      else if(0<gValueHolder.open_howTo)hide_bt_menu=true;
       
       
       
       //## MENU ##
-      if(!open_bt_menu)
+      if(!hide_bt_menu)
       {
 		GUI.DrawTexture(new Rect(gValueHolder.offsetX+464*gValueHolder.Hi_w,gValueHolder.bottomLine-272*gValueHolder.Hi_h,176*gValueHolder.Hi_w,272*gValueHolder.Hi_h), bt_menu_base);
 
@@ -293,7 +293,7 @@ public class S_Menu : MonoBehaviour
 		  
 	      w=256*gValueHolder.Hi_w;
 	      h=80*gValueHolder.Hi_h;
-	      Bw=20*gValueHolder.Hi_w;
+	      buttonX=20*gValueHolder.Hi_w;
 		  
 		  
 		  
@@ -306,10 +306,10 @@ public class S_Menu : MonoBehaviour
 		  if (GUI.Button (new Rect (468*gValueHolder.Hi_w,0,100*gValueHolder.Hi_w,100*gValueHolder.Hi_h), "" , "btn_0") )ToggleMenu();
 
 		  
-		  if (GUI.Button (new Rect (Bw,108*gValueHolder.Hi_h, w,h), "" , "btn_0") )gOnScreenCatalog.ShowCatalog(gValueHolder.latestPrizeID);
+		  if (GUI.Button (new Rect (buttonX,108*gValueHolder.Hi_h, w,h), "" , "btn_0") )gOnScreenCatalog.ShowCatalog(gValueHolder.latestPrizeID);
 
 
-		  if (GUI.Button (new Rect (Bw,196*gValueHolder.Hi_h, w,h), "" , "btn_0") )
+		  if (GUI.Button (new Rect (buttonX,196*gValueHolder.Hi_h, w,h), "" , "btn_0") )
 		  {
 		    gSoundMachine.PlaySE(If_select);
 		    // instcount is set to 4 and everything is saved before the browser is opened, because
@@ -340,7 +340,7 @@ public class S_Menu : MonoBehaviour
 		    if(gValueHolder.toggleSound)
 		    {
 		      camera_object = GameObject.Find("Main Camera"); 
-		      audioListeners = camera_object.GetComponent<AudioListener>();
+		      audioListener = camera_object.GetComponent<AudioListener>();
 		      AudioListener.volume=gValueHolder.soundVolume;
 		    }
 		  }
@@ -367,9 +367,9 @@ public class S_Menu : MonoBehaviour
 
 
 
-		  GameObject GO;
-		  S_TitleManager STM;
-		  if (GUI.Button (new Rect (Bw,460*gValueHolder.Hi_h, w,h), "" , "btn_0") )
+		  GameObject titleManagerObject;
+		  S_TitleManager titleManager;
+		  if (GUI.Button (new Rect (buttonX,460*gValueHolder.Hi_h, w,h), "" , "btn_0") )
 		  {
 		    // Leaving through this button unpauses first and restores the stored time scale, so
 		    // the next scene does not start frozen.
@@ -389,11 +389,11 @@ public class S_Menu : MonoBehaviour
 		    // title.
 		    if(Application.loadedLevelName=="SceneTitle")
 		    {
-		      GO = GameObject.Find("gTitleManager"); 
-	  		  if(GO != null){
+		      titleManagerObject = GameObject.Find("gTitleManager"); 
+	  		  if(titleManagerObject != null){
 	  		  	gSoundMachine.PlaySE(If_close);
-	  		  	STM = GO.GetComponent<S_TitleManager>();
-	  		  	if (STM != null)STM.pState=0;
+	  		  	titleManager = titleManagerObject.GetComponent<S_TitleManager>();
+	  		  	if (titleManager != null)titleManager.pState=0;
 	  		  }
 		    }
 		    else
@@ -406,13 +406,13 @@ public class S_Menu : MonoBehaviour
 		  
 		  
 		  // From here on, buttons are in the right column, at x = 292.
-		  Bw=292*gValueHolder.Hi_w;
+		  buttonX=292*gValueHolder.Hi_w;
 		  // OpenShop is called only when the shop is not already open, so the open sound and BGM
 		  // change are not repeated.
-		  if (GUI.Button (new Rect (Bw,108*gValueHolder.Hi_h, w,h), "" , "btn_0") )if(!gValueHolder.open_shopping)OpenShop();
+		  if (GUI.Button (new Rect (buttonX,108*gValueHolder.Hi_h, w,h), "" , "btn_0") )if(!gValueHolder.open_shopping)OpenShop();
 
 
-		  if (GUI.Button (new Rect (Bw,196*gValueHolder.Hi_h, w,h), "" , "btn_0") )
+		  if (GUI.Button (new Rect (buttonX,196*gValueHolder.Hi_h, w,h), "" , "btn_0") )
 		  {
 		    gSoundMachine.PlaySE(If_select);
 		    gValueHolder.SaveEverything();
@@ -435,7 +435,7 @@ public class S_Menu : MonoBehaviour
 
 
 		GameObject GO_gGameManager;
-		  if (GUI.Button (new Rect (Bw,284*gValueHolder.Hi_h, w,h), "" , "btn_0") )
+		  if (GUI.Button (new Rect (buttonX,284*gValueHolder.Hi_h, w,h), "" , "btn_0") )
 		  {
 		    gSoundMachine.PlaySE(If_select);
 		    
@@ -478,7 +478,7 @@ public class S_Menu : MonoBehaviour
 		    // A quit button is shown only on android and amazon.
 		    if (gValueHolder.platform=="android" || gValueHolder.platform=="amazon")
 		    {
-			  if (GUI.Button (new Rect (Bw,460*gValueHolder.Hi_h, w,h), "" , "btn_0") )
+			  if (GUI.Button (new Rect (buttonX,460*gValueHolder.Hi_h, w,h), "" , "btn_0") )
 		      {
 		      	gSoundMachine.PlaySE(If_select);
 		        gValueHolder.SaveEverything();

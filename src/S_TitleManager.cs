@@ -60,9 +60,9 @@ public class S_TitleManager : MonoBehaviour {
 		if (gm == null) print( "WARNING:TitleManager CANNOT find Menu!!!!!" );
 		gMenu = gm.GetComponent(typeof(S_Menu)) as S_Menu;
 
-		GameObject csv = GameObject.FindWithTag( "OnScreenCatalog" );
-		if (csv == null) print( "TitleManager:オンスクリーンカタログが見つからないよ！" );
-		else gOnScreenCatalog = csv.GetComponent(typeof(S_OnScreenCatalog)) as S_OnScreenCatalog;
+		GameObject osc = GameObject.FindWithTag( "OnScreenCatalog" );
+		if (osc == null) print( "TitleManager:オンスクリーンカタログが見つからないよ！" );
+		else gOnScreenCatalog = osc.GetComponent(typeof(S_OnScreenCatalog)) as S_OnScreenCatalog;
 
 		pState = 0;
 		pBlinkTimer = 0;
