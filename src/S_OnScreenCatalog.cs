@@ -131,9 +131,8 @@ public class S_OnScreenCatalog : MonoBehaviour
         this.pGUITexture = (GUITexture)transform.Find("pGUITexture").GetComponent(typeof(GUITexture));
         // Pushes the GUITexture far along z in local space, presumably so it sorts behind the
         // other GUI elements it shares the screen with.
-        int Z = 10000000;
         Vector3 vec3 = this.pGUITexture.transform.localPosition;
-        vec3.z = Z;
+        vec3.z = 10000000;
         this.pGUITexture.transform.localPosition = vec3;
         this.pGUITexture.gameObject.SetActive(false);
 
@@ -372,8 +371,8 @@ public class S_OnScreenCatalog : MonoBehaviour
             this.pGUITexture.texture = this.base_detail_back;
 
 
-        GameObject pCam = GameObject.FindWithTag("MainCamera");
-        Camera pCamComponent = (Camera)pCam.GetComponent(typeof(Camera));
+        GameObject mainCameraObject = GameObject.FindWithTag("MainCamera");
+        Camera mainCamera = (Camera)mainCameraObject.GetComponent(typeof(Camera));
 
         float x, iw, y, ih;
         if (theType == 0)
@@ -394,9 +393,9 @@ public class S_OnScreenCatalog : MonoBehaviour
         // still uses them. Both coordinate systems are bottom-up, so y is turned into height minus
         // the scaled top coordinate.
         if (Application.loadedLevelName == "ScenePlay")
-            this.pGUITexture.pixelInset = new Rect(x * this.gValueHolder.Hi_w, pCamComponent.pixelRect.height - y * this.gValueHolder.Hi_h, iw * this.gValueHolder.Hi_w, ih * this.gValueHolder.Hi_h);
+            this.pGUITexture.pixelInset = new Rect(x * this.gValueHolder.Hi_w, mainCamera.pixelRect.height - y * this.gValueHolder.Hi_h, iw * this.gValueHolder.Hi_w, ih * this.gValueHolder.Hi_h);
         else
-            this.pGUITexture.pixelInset = new Rect(this.gValueHolder.offsetX + x * this.gValueHolder.Hi_w, pCamComponent.pixelRect.height - this.gValueHolder.offsetY - y * this.gValueHolder.Hi_h, iw * this.gValueHolder.Hi_w, ih * this.gValueHolder.Hi_h);
+            this.pGUITexture.pixelInset = new Rect(this.gValueHolder.offsetX + x * this.gValueHolder.Hi_w, mainCamera.pixelRect.height - this.gValueHolder.offsetY - y * this.gValueHolder.Hi_h, iw * this.gValueHolder.Hi_w, ih * this.gValueHolder.Hi_h);
 
         this.pCamera.gameObject.active = true;
         if (theType == 0)
@@ -455,12 +454,12 @@ public class S_OnScreenCatalog : MonoBehaviour
         bool actError = false;
 
         //ゼロチェック
-        int n = this.pPage + theDirection;
+        int newPage = this.pPage + theDirection;
 
-        if (n < 0)
-            n = this.pPageIndexArray.length - 1;
-        else if (this.pPageIndexArray.length <= n)
-            n = 0;
+        if (newPage < 0)
+            newPage = this.pPageIndexArray.length - 1;
+        else if (this.pPageIndexArray.length <= newPage)
+            newPage = 0;
 
 
         if (actError)
@@ -470,7 +469,7 @@ public class S_OnScreenCatalog : MonoBehaviour
         }
         else
         {
-            this.pPage = n;
+            this.pPage = newPage;
 
             // The GUITexture backdrop is hidden during the slide because OnGUI draws both
             // backgrounds moving instead; SetPage shows it again.
@@ -512,7 +511,7 @@ public class S_OnScreenCatalog : MonoBehaviour
             Resources.UnloadAsset(this.pLtKd); //テクスチャキャッシュ削除
             this.pLtKd = null;
         }
-        bool exist = false;
+        bool anyOwned = false;
 
         int i;
         int n, n_1;
@@ -529,14 +528,14 @@ public class S_OnScreenCatalog : MonoBehaviour
         this.pDspHashArray = new Array();
         for (i = n; i < n_1; i++)
         {
-            float offsetX = 0;
+            float cellX = 0;
             // The column comes from cnt % 3 (left, centre, right) and the row from cnt < 3, which
             // matches the six-item limit used when pages are built.
-            if (cnt % 3 == 0) offsetX = -29.213484f;
-            else if (cnt % 3 == 2) offsetX = 29.213484f;
+            if (cnt % 3 == 0) cellX = -29.213484f;
+            else if (cnt % 3 == 2) cellX = 29.213484f;
 
-            float iY = 16.292135f;
-            if (3 <= cnt) iY = -23.033709f;
+            float cellY = 16.292135f;
+            if (3 <= cnt) cellY = -23.033709f;
 
             cnt++;
             Hashtable p = (Hashtable)this.gValueHolder.prizeTable[i];
@@ -551,22 +550,21 @@ public class S_OnScreenCatalog : MonoBehaviour
             else
             {
                 type = 0;
-                exist = true;
+                anyOwned = true;
 
-                if (this.gValueHolder.title == "cat") iY -= 3.0F; //ちょっと下に移動 ちょい眠そうになります　..クリック時に開ける
-                else if (this.gValueHolder.title == "dog") iY -= 4.0F; //ちょっと犬向けの設定
+                if (this.gValueHolder.title == "cat") cellY -= 3.0F; //ちょっと下に移動 ちょい眠そうになります　..クリック時に開ける
+                else if (this.gValueHolder.title == "dog") cellY -= 4.0F; //ちょっと犬向けの設定
             }
 
             //チェック用
             kind = (int)p["kind"];
 
-            Vector3 vec3 = new Vector3(offsetX, iY, 0);
-            this.gPrizeManager.DisplayPrize(type, i, vec3);
+            this.gPrizeManager.DisplayPrize(type, i, new Vector3(cellX, cellY, 0));
         }
 
         //カタログ表示済みタグ
         string path;
-        if (exist)
+        if (anyOwned)
         {
             path = "GUI/catalog/kind/";
             if (this.gValueHolder.language == 0) path += "e/";
