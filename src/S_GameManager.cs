@@ -226,7 +226,7 @@ public class S_GameManager : MonoBehaviour {
 		//-------------------------------------------------
 		//* コンパネ下部座標
 		//-------------------------------------------------
-		pConPaneY = (int)((float)gValueHolder.bottomLine - (float)160 * gValueHolder.Hi_h);	//* コンパネの下部Ｙ座標
+		pConPaneY = (int)(gValueHolder.bottomLine - 160 * gValueHolder.Hi_h);	//* コンパネの下部Ｙ座標
 
 		//-------------------------------------------------
 		//* メインカメラの描画画角
@@ -240,7 +240,7 @@ public class S_GameManager : MonoBehaviour {
 		// This is the ratio of the visible main-view height to the logical layout height minus the
 		// panel, and it scales the start distance to the aspect. It must run before the camera z
 		// is set below.
-		float kyori_tate = ((float)gValueHolder.bottomLine - (float)160 * gValueHolder.Hi_h - gValueHolder.offsetY) / (((float)gValueHolder.logicalH - 160) * gValueHolder.Hi_h);
+		float kyori_tate = (gValueHolder.bottomLine - 160 * gValueHolder.Hi_h - gValueHolder.offsetY) / ((gValueHolder.logicalH - 160) * gValueHolder.Hi_h);
 		camera_dst_ini *= kyori_tate;
 
 		//-------------------------------------------------
@@ -338,8 +338,8 @@ public class S_GameManager : MonoBehaviour {
 			float powdx					;	//*< 指１番目の移動量
 			float powdy					;	//*< 指１番目の移動量
 
-			float velRotH				;	//*< 水平回転角速度
-			float velRotV				;	//*< 垂直回転角速度
+			float angleH				;	//*< 水平回転角
+			float angleV				;	//*< 垂直回転角
 
 			int startQty	=	0		;	//*< スタートボタンに触れているポインタの状態
 			int resetQty	=	0		;	//*< リロードボタンに触れているポインタの状態
@@ -508,62 +508,52 @@ public class S_GameManager : MonoBehaviour {
 			if(0 < bt_start_state){
 				// Pressed buttons are lowered by 0.3 on y; released buttons are reset to y 0 every
 				// frame.
-				float btZ = -0.3f;
 				Vector3 btPos = bt_start.transform.position;
-				btPos.y = btZ;
+				btPos.y = -0.3f;
 				bt_start.transform.position = btPos;
 			}else{
-				int btZ = 0;
 				Vector3 btPos = bt_start.transform.position;
-				btPos.y = btZ;
+				btPos.y = 0;
 				bt_start.transform.position = btPos;
 			}
 
 			if(0 < bt_reset_state){
-				float btZ = -0.3f;
 				Vector3 btPos = bt_reset.transform.position;
-				btPos.y = btZ;
+				btPos.y = -0.3f;
 				bt_reset.transform.position = btPos;
 			}else{
-				int btZ = 0;
 				Vector3 btPos = bt_reset.transform.position;
-				btPos.y = btZ;
+				btPos.y = 0;
 				bt_reset.transform.position = btPos;
 			}
 
 			if(0 < bt_H_state){
-				float btZ = -0.3f;
 				Vector3 btPos = bt_H.transform.position;
-				btPos.y = btZ;
+				btPos.y = -0.3f;
 				bt_H.transform.position = btPos;
 			}else{
-				int btZ = 0;
 				Vector3 btPos = bt_H.transform.position;
-				btPos.y = btZ;
+				btPos.y = 0;
 				bt_H.transform.position = btPos;
 			}
 
 			if(0 < bt_V_state){
-				float btZ = -0.3f;
 				Vector3 btPos = bt_V.transform.position;
-				btPos.y = btZ;
+				btPos.y = -0.3f;
 				bt_V.transform.position = btPos;
 			}else{
-				int btZ = 0;
 				Vector3 btPos = bt_V.transform.position;
-				btPos.y = btZ;
+				btPos.y = 0;
 				bt_V.transform.position = btPos;
 			}
 
 			if(0 < bt_FF_state){
-				float btZ = -0.3f;
 				Vector3 btPos = bt_FF.transform.position;
-				btPos.y = btZ;
+				btPos.y = -0.3f;
 				bt_FF.transform.position = btPos;
 			}else{
-				int btZ = 0;
 				Vector3 btPos = bt_FF.transform.position;
-				btPos.y = btZ;
+				btPos.y = 0;
 				bt_FF.transform.position = btPos;
 			}
 
@@ -664,19 +654,19 @@ public class S_GameManager : MonoBehaviour {
 				//* 減速 <--
 
 				//* カメラを回転
-				velRotH = 0 ;
+				angleH = 0 ;
 				if(0 < Mathf.Abs(pCameraVelocityRotH)  ){			//* カメラが回転するならば
-					velRotH = (camera_root_h.transform.localEulerAngles).y ;
-					velRotH += pCameraVelocityRotH;
+					angleH = (camera_root_h.transform.localEulerAngles).y ;
+					angleH += pCameraVelocityRotH;
 
     				// localEulerAngles returns 0..360, so the yaw is kept within 260..360 or
     				// 0..100, meaning up to 100 degrees either side of forward. Values that
     				// overshoot past 100 are snapped back to the nearer limit.
-    				if( (100 < velRotH) && (velRotH < 180) ) velRotH = 100;
-    				else if( (180 < velRotH) && (velRotH < 260) ) velRotH = 260;
+    				if( (100 < angleH) && (angleH < 180) ) angleH = 100;
+    				else if( (180 < angleH) && (angleH < 260) ) angleH = 260;
 
     				Vector3 eulerH = camera_root_h.transform.localEulerAngles;
-    				eulerH.y = velRotH;
+    				eulerH.y = angleH;
     				camera_root_h.transform.localEulerAngles = eulerH;
 				}
 
@@ -693,19 +683,19 @@ public class S_GameManager : MonoBehaviour {
 				//* 減速 <--
 
 				//* カメラを回転
-				velRotV = 0 ;
+				angleV = 0 ;
 				if(0 < Mathf.Abs(pCameraVelocityRotV)  ){			//* カメラが回転するならば
-					velRotV = (camera_root_v.transform.localEulerAngles).x ;
-					velRotV -= pCameraVelocityRotV;
+					angleV = (camera_root_v.transform.localEulerAngles).x ;
+					angleV -= pCameraVelocityRotV;
 
     				// Pitch is kept within 355..360 or 0..30, meaning from 5 degrees upward to 30
     				// degrees downward. The velocity is subtracted, so dragging upward tilts the
     				// view down.
-    				if( (30 < velRotV) && (velRotV < 180) ) velRotV = 30;
-    				else if( (180 < velRotV) && (velRotV < 355) ) velRotV = 355;
+    				if( (30 < angleV) && (angleV < 180) ) angleV = 30;
+    				else if( (180 < angleV) && (angleV < 355) ) angleV = 355;
 
     				Vector3 eulerV = camera_root_v.transform.localEulerAngles;
-    				eulerV.x = velRotV;
+    				eulerV.x = angleV;
     				camera_root_v.transform.localEulerAngles = eulerV;
 				}
 			////* 指が１本の時の操作
@@ -751,25 +741,25 @@ public class S_GameManager : MonoBehaviour {
 				pCameraVelocityRotV = powdy * gValueHolder.cameraSpd_v;
 
 				//* 水平回転
-				velRotH = (camera_root_h.transform.localEulerAngles).y ;
-				velRotH += pCameraVelocityRotH;
+				angleH = (camera_root_h.transform.localEulerAngles).y ;
+				angleH += pCameraVelocityRotH;
 
-    			if( (100 < velRotH) && (velRotH < 180) ) velRotH = 100;
-    			else if( (180 < velRotH) && (velRotH < 260) ) velRotH = 260;
+    			if( (100 < angleH) && (angleH < 180) ) angleH = 100;
+    			else if( (180 < angleH) && (angleH < 260) ) angleH = 260;
 
     			Vector3 eulerH = camera_root_h.transform.localEulerAngles;
-    			eulerH.y = velRotH;
+    			eulerH.y = angleH;
     			camera_root_h.transform.localEulerAngles = eulerH;
 
 				//* 垂直回転
-				velRotV = (camera_root_v.transform.localEulerAngles).x ;
-				velRotV -= pCameraVelocityRotV;
+				angleV = (camera_root_v.transform.localEulerAngles).x ;
+				angleV -= pCameraVelocityRotV;
 
-    			if( (30 < velRotV) && (velRotV < 180) ) velRotV = 30;
-    			else if( (180 < velRotV) && (velRotV < 355) ) velRotV = 355;
+    			if( (30 < angleV) && (angleV < 180) ) angleV = 30;
+    			else if( (180 < angleV) && (angleV < 355) ) angleV = 355;
 	    
     			Vector3 eulerV = camera_root_v.transform.localEulerAngles;
-    			eulerV.x = velRotV;
+    			eulerV.x = angleV;
     			camera_root_v.transform.localEulerAngles = eulerV;
 
 				// A single-finger drag cancels any pending pinch smoothing, so switching from
@@ -1527,7 +1517,7 @@ public class S_GameManager : MonoBehaviour {
 		//* 台の種類、テーブルのインデックス、サイズ
 		//-------------------------------------------------
 		int num;
-		float num_hash_dmy;
+		float sizeThreshold;
 
 		////* テーブルの生成
 		switch(theType){
@@ -1572,14 +1562,14 @@ public class S_GameManager : MonoBehaviour {
 				// Gold for a large capture needs theSize to be at least size * big_gold. For
 				// example, with size 100 and big_gold 1.5, any theSize of 150 or more earns gold,
 				// and crown_max is set to 2 unconditionally.
-				num_hash_dmy = num * gValueHolder.big_gold;
-				if(num_hash_dmy <= theSize ){
+				sizeThreshold = num * gValueHolder.big_gold;
+				if(sizeThreshold <= theSize ){
 					prizeData["crown_max"] = 2;
 					crown = 2;
 				}else{
 					////* 差ゲットで、銀表彰に値するか判定
-					num_hash_dmy = num * gValueHolder.big_silver;
-					if(num_hash_dmy <= theSize ){
+					sizeThreshold = num * gValueHolder.big_silver;
+					if(sizeThreshold <= theSize ){
 						// Silver writes crown_max only when the stored value is 1 or less, so an
 						// earlier gold is never lowered to silver.
 						num = Convert.ToInt32(prizeData["crown_max"]);
@@ -1595,14 +1585,14 @@ public class S_GameManager : MonoBehaviour {
 				// The small-side check runs independently of the large side. The crown passed on
 				// ends up as the highest award from either side, because silver here only raises
 				// crown from 0.
-				num_hash_dmy = num * gValueHolder.small_gold;
-				if(theSize <= num_hash_dmy ){
+				sizeThreshold = num * gValueHolder.small_gold;
+				if(theSize <= sizeThreshold ){
 					prizeData["crown_min"] = 2;
 					crown = 2;
 				}else{
 					////* 差ゲットで、銀表彰に値するか判定
-					num_hash_dmy = num * gValueHolder.small_silver;
-					if(theSize <= num_hash_dmy ){
+					sizeThreshold = num * gValueHolder.small_silver;
+					if(theSize <= sizeThreshold ){
 						num = Convert.ToInt32(prizeData["crown_min"]);
 						if( num <= 1){
 							prizeData["crown_min"] = 1;
@@ -1643,9 +1633,9 @@ public class S_GameManager : MonoBehaviour {
 		// key grows strictly from one day to the next and across a year boundary within the same
 		// century.
 		nowday %= 100;
-		int tmd = DateTime.Now.DayOfYear;
+		int dayOfYear = DateTime.Now.DayOfYear;
 		nowday *= 1000;
-		nowday += tmd;
+		nowday += dayOfYear;
 
 		////* セーブデータにある情報と比較対象 -->
 			////* セーブデータにある情報より先の日付ならボーナスコイン増配
@@ -1903,16 +1893,16 @@ public class S_GameManager : MonoBehaviour {
 
 		////* 説明表示
 		if(gValueHolder.instcount > 0 ){	//* 初プレイ済みかどうか
-			bool isShowingPopup_2=false;
-			     if(gValueHolder.open_menu_pause)			isShowingPopup_2 = true;
-			else if(gValueHolder.open_shopping)				isShowingPopup_2 = true;
-			else if(gValueHolder.open_catalog)				isShowingPopup_2 = true;
-			else if(gValueHolder.open_details)				isShowingPopup_2 = true;
-			else if(gValueHolder.open_cutIn_money)			isShowingPopup_2 = true;
-			else if(gValueHolder.open_cutIn_noad)			isShowingPopup_2 = true;
-			else if(gValueHolder.open_cutIn_addcoins)		isShowingPopup_2 = true;
-			else if(gValueHolder.open_cutIn_bonus > 0)		isShowingPopup_2 = true;
-			if(isShowingPopup_2 == false){	//* 説明ウィンドウを阻害するポップアップが開いていないかどうか
+			bool isShowingPopup=false;
+			     if(gValueHolder.open_menu_pause)			isShowingPopup = true;
+			else if(gValueHolder.open_shopping)				isShowingPopup = true;
+			else if(gValueHolder.open_catalog)				isShowingPopup = true;
+			else if(gValueHolder.open_details)				isShowingPopup = true;
+			else if(gValueHolder.open_cutIn_money)			isShowingPopup = true;
+			else if(gValueHolder.open_cutIn_noad)			isShowingPopup = true;
+			else if(gValueHolder.open_cutIn_addcoins)		isShowingPopup = true;
+			else if(gValueHolder.open_cutIn_bonus > 0)		isShowingPopup = true;
+			if(isShowingPopup == false){	//* 説明ウィンドウを阻害するポップアップが開いていないかどうか
 		  		GUI.DrawTexture(	new Rect(
 		  			gValueHolder.offsetX + 4 * gValueHolder.Hi_w,
 		  			gValueHolder.offsetY + 4 * gValueHolder.Hi_h,
@@ -1954,7 +1944,7 @@ public class S_GameManager : MonoBehaviour {
 				  			repTex)	;
 				  	}
 		  		}	//***** if(num_hash < 5 ){ End *****
-		  	}	//***** if(isShowingPopup_2 == false){ End *****
+		  	}	//***** if(isShowingPopup == false){ End *****
 		}
 
 	}
@@ -2245,8 +2235,8 @@ public class S_GameManager : MonoBehaviour {
 		// The group is offset by offsetX/offsetY and scaled by Hi_w/Hi_h, so theX and theY are
 		// logical layout coordinates, not screen pixels.
 		GUI.BeginGroup (new Rect(gValueHolder.offsetX + theX * gValueHolder.Hi_w, gValueHolder.offsetY + theY * gValueHolder.Hi_h, theW * theKeta * gValueHolder.Hi_w, theH * gValueHolder.Hi_h));
-			int dg;
-			Texture tt;
+			int digit;
+			Texture digitTexture;
 			// Digits are taken from the least significant end and drawn right to left, each in its
 			// own cell of width theW. For example, theNum 123 with theKeta 3 draws 3 in cell 2,
 			// then 2 in cell 1, then 1 in cell 0. With phillZero false the loop stops once the
@@ -2254,13 +2244,13 @@ public class S_GameManager : MonoBehaviour {
 			// value of 0 still draws a single 0. Digits beyond theKeta are dropped, so 1234 with
 			// theKeta 3 shows 234.
 			for( int i = 0 ; i < theKeta ; i++ ){
-				dg = theNum % 10;
-				theNum -= dg;
+				digit = theNum % 10;
+				theNum -= digit;
 				theNum /= 10;
 		      	// The digit is used directly as the index, so theNumArray must hold exactly the
 		      	// ten digit textures in order 0 to 9, as Awake builds them.
-		      	tt= (Texture)theNumArray[dg];
-				GUI.DrawTexture(	new Rect((theKeta - 1 - i) * theW * gValueHolder.Hi_w, 0, theW * gValueHolder.Hi_w, theH * gValueHolder.Hi_h)	, tt	);
+		      	digitTexture= (Texture)theNumArray[digit];
+				GUI.DrawTexture(	new Rect((theKeta - 1 - i) * theW * gValueHolder.Hi_w, 0, theW * gValueHolder.Hi_w, theH * gValueHolder.Hi_h)	, digitTexture	);
 				if(theNum <= 0){
 					if(phillZero == false){
 						break;
