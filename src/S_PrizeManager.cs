@@ -97,13 +97,13 @@ public class S_PrizeManager : MonoBehaviour
 	{
 		// GameManagerへの参照を確保
 		
-		GameObject var_gameManager = null;
+		GameObject gameManagerObject = null;
 		gGameManager = null;
 		
-		var_gameManager = GameObject.Find("GameManager");
-		if (var_gameManager == null)
+		gameManagerObject = GameObject.Find("GameManager");
+		if (gameManagerObject == null)
 			print ("gGameManagerが見つからない！:CoinManager");
-		gGameManager = (S_GameManager)var_gameManager.GetComponent(typeof(S_GameManager));
+		gGameManager = (S_GameManager)gameManagerObject.GetComponent(typeof(S_GameManager));
 	}
 	
 	
@@ -152,11 +152,11 @@ public class S_PrizeManager : MonoBehaviour
 		
 		Hashtable hashEntry = (Hashtable)gValueHolder.prizeTable[theHashIndex];	
 		string prefabName = (string)hashEntry["prefab"];
-		GameObject profab = SelectPrefab(theType, prefabName);
+		GameObject prefab = SelectPrefab(theType, prefabName);
 		
 		
 		// イメージを生成
-		GameObject CloneObject = (GameObject)Instantiate(	profab,
+		GameObject CloneObject = (GameObject)Instantiate(	prefab,
 															thePosition,
 															theRotation);
 		
@@ -188,10 +188,10 @@ public class S_PrizeManager : MonoBehaviour
 		
 		Hashtable hashEntry = (Hashtable)gValueHolder.prizeTable[theHashIndex];	
 		string prefabName = (string)hashEntry["prefab"];
-		GameObject profab = SelectPrefab(theType, prefabName);
+		GameObject prefab = SelectPrefab(theType, prefabName);
 		
 		// イメージを生成
-		GameObject CloneObject = (GameObject)Instantiate(	profab,
+		GameObject CloneObject = (GameObject)Instantiate(	prefab,
 															thePosition,
 															Quaternion.identity);
 															
@@ -240,7 +240,7 @@ public class S_PrizeManager : MonoBehaviour
 		// あらかじめ宣言
 		int clms;
 		int rows;
-		Hashtable hashtable = null;
+		Hashtable prizeEntry = null;
 		Array prizeList1 = null, prizeList2 = null;
 		int listRand, candidateNum, selectedNum;
 		float rnd, newScale;
@@ -254,7 +254,7 @@ public class S_PrizeManager : MonoBehaviour
 		rnd = Random.value;
 		// Random.value can return exactly 1. Clamping keeps rnd below 1, so the 0.8 scaling below
 		// always lands strictly under 0.8.
-		if(rnd == (float)1)	rnd = 0.999f;
+		if(rnd == 1f)	rnd = 0.999f;
 		if(gValueHolder.gameType == 0)	//master
 		{
 			// For early plays rnd tops out at 0.8, so the bands at 0.8 and above cannot be
@@ -349,9 +349,9 @@ public class S_PrizeManager : MonoBehaviour
 		}
 		else
 		{
-			// ownKindNum is a string holding a count. Dividing by the table length gives progress
+			// ownKindNum is a count of owned kinds. Dividing by the table length gives progress
 			// as a fraction; for example, 3 owned out of 60 gives 0.05, which is the first band.
-			rnd = (float)UnityBuiltins.parseFloat(gValueHolder.ownKindNum);
+			rnd = UnityBuiltins.parseFloat(gValueHolder.ownKindNum);
 			rnd /= gValueHolder.prizeTable.length;						//進捗判定のためにアイテム数で割る
 			if(rnd <= 0.05f)
 			{
@@ -406,9 +406,9 @@ public class S_PrizeManager : MonoBehaviour
 		//own or not-ownに分ける
 		for(clms = 0; clms < gValueHolder.prizeTable.length; clms ++)
 		{
-			hashtable = (Hashtable)gValueHolder.prizeTable[clms];
-			own = System.Convert.ToInt32(hashtable["own"]);
-			rarelity = System.Convert.ToInt32(hashtable["rarelity"]);
+			prizeEntry = (Hashtable)gValueHolder.prizeTable[clms];
+			own = System.Convert.ToInt32(prizeEntry["own"]);
+			rarelity = System.Convert.ToInt32(prizeEntry["rarelity"]);
 				
 			// Each index is pushed once per point of rarelity, so a rarelity of 3 is three times
 			// as likely to be drawn as 1. Unowned entries are kept only when rarelity is at least
@@ -525,7 +525,7 @@ public class S_PrizeManager : MonoBehaviour
 			newScale = (float)prizeScaleList[clms];
 					
 			// 初期位置をランダムで設定、ガタつくタイプは初手ぐらいはもっと奥へ。壁際ならpositionが壁に埋まるからもうすこし離す			
-			bool displace = false;
+			bool foundOpenSpot = false;
 			// This retries up to 100 times to keep the spawn out of the deposit corner, where both
 			// raw x and raw z fall inside the deposit ranges.
 			for(rows = 0; rows < 100; rows ++)	// restart to opened space
@@ -533,12 +533,12 @@ public class S_PrizeManager : MonoBehaviour
 				posX = (gValueHolder.range_room_x - margin) * 2 * Random.value;
 				posZ = (gValueHolder.range_room_z - margin) * 2 * Random.value;
 				if(posX <= gValueHolder.range_deposit_x && posZ <= gValueHolder.range_deposit_z)	continue;					// retry
-				displace = true;
+				foundOpenSpot = true;
 				break;
 			}
 			// After 100 failed tries, x is forced into the upper half of the raw range, which lies
 			// past range_deposit_x whenever that is below range_room_x minus margin.
-			if(!displace)	// open space with infinit loop-disaster-avoid... 
+			if(!foundOpenSpot)	// open space with infinit loop-disaster-avoid... 
 				posX = (gValueHolder.range_room_x - margin) * Random.value + gValueHolder.range_room_x - margin;
 			
 			// Raw 0..2*(range-margin) is shifted to be centred on the room. For example, with
@@ -600,9 +600,9 @@ public class S_PrizeManager : MonoBehaviour
 		// Removal shifts later elements down by one, so each of them is told its new index.
 		for(rows = theIndex; rows < prizeArray.length; rows ++)
 		{
-			GameObject temp = (GameObject)prizeArray[rows];
-			S_Prize scriptRef = (S_Prize)temp.GetComponent(typeof(S_Prize));
-			scriptRef.ReNumber(rows);			
+			GameObject prize = (GameObject)prizeArray[rows];
+			S_Prize prizeScript = (S_Prize)prize.GetComponent(typeof(S_Prize));
+			prizeScript.ReNumber(rows);			
 		}
 	}
 	
@@ -863,11 +863,11 @@ public class S_PrizeManager : MonoBehaviour
 	
 	
 	//リザルト表示用のプライズをロードする
-	public virtual void LoadPrizes(int theGameType, bool theReal)
+	public virtual void LoadPrizes(int theArrayNum, bool theReal)
 	{
 		string strKey;
 		
-		if(theGameType == 0)
+		if(theArrayNum == 0)
 		{
 			// The side is cleared before loading, so loaded prizes do not stack on top of existing
 			// ones.
@@ -963,7 +963,7 @@ public class S_PrizeManager : MonoBehaviour
 					
 					// Each loaded prize goes back into the array of the side being loaded, using
 					// its saved type, kind, scale and pose.
-					MakePrize(	theGameType,
+					MakePrize(	theArrayNum,
 								UnityBuiltins.parseInt(tmpType),					
 								UnityBuiltins.parseInt(tmpHashIndex),
 								UnityBuiltins.parseFloat(tmpScale),
