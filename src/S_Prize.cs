@@ -135,7 +135,7 @@ public class S_Prize : MonoBehaviour
 		// pHashIndex must be a valid key of prizeTable, and its entry must hold "color", "size"
 		// and "kind".
 		Hashtable info = (Hashtable)gValueHolder.prizeTable[pHashIndex];
-		int texture = Convert.ToInt32(info["color"]);
+		int textureNum = Convert.ToInt32(info["color"]);
 		pSize = Convert.ToInt32(info["size"]);
 		// pSize is the table size times pScale, rounded. Mathf.Round sends halves to the even
 		// number, so size 3 at scale 1.5 gives 4.5, which becomes 4.
@@ -149,29 +149,29 @@ public class S_Prize : MonoBehaviour
 		theScale *= kindDegree;
 		
 		//テクスチャ変更
-		SetTexture(texture);
+		SetTexture(textureNum);
 		
-		Component[] meshRenderers;
+		Component[] bodies;
 		int i;
 		Rigidbody subRigidbody;
 		
 		//kinematikにしておく
-		meshRenderers = gameObject.GetComponentsInChildren<Rigidbody>();
-		for(i = 0;i < meshRenderers.Length;i++){
-			subRigidbody = (Rigidbody)meshRenderers[i];
+		bodies = gameObject.GetComponentsInChildren<Rigidbody>();
+		for(i = 0;i < bodies.Length;i++){
+			subRigidbody = (Rigidbody)bodies[i];
 			subRigidbody.isKinematic = true;
 		}
 		rigidbody.isKinematic = true;
 		
 		//関節を切る準備
 		CharacterJoint[] characterJoints = gameObject.GetComponentsInChildren<CharacterJoint>();
-		List<Rigidbody> neckCollider = new List<Rigidbody>();
+		List<Rigidbody> connectedBodies = new List<Rigidbody>();
 		CharacterJoint characterJoint;
-		Rigidbody subRigidbodyB;
+		Rigidbody connectedBody;
 		for(i = 0;i < characterJoints.Length;i++){
 			characterJoint = characterJoints[i];
-			subRigidbodyB = characterJoint.connectedBody;
-			neckCollider.Add(subRigidbodyB);
+			connectedBody = characterJoint.connectedBody;
+			connectedBodies.Add(connectedBody);
 			
 			characterJoint.connectedBody = null;
 		}
@@ -181,24 +181,24 @@ public class S_Prize : MonoBehaviour
 		//Scaleを指定してからKinematic解除
 		transform.localScale = new Vector3(theScale,theScale,theScale);
 		
-		for(i = 0;i < meshRenderers.Length;i++){
-			subRigidbody = (Rigidbody)meshRenderers[i];
+		for(i = 0;i < bodies.Length;i++){
+			subRigidbody = (Rigidbody)bodies[i];
 			subRigidbody.isKinematic = false;
 		}
 		rigidbody.isKinematic = false;
 		
 		for(i = 0;i < characterJoints.Length;i++){
 			characterJoint = characterJoints[i];
-			subRigidbodyB = neckCollider[i];
-			characterJoint.connectedBody = subRigidbodyB;
+			connectedBody = connectedBodies[i];
+			characterJoint.connectedBody = connectedBody;
 		}
 		// The root FixedJoint on boneRoot is hooked to this prize's own rigidbody, whatever it was
 		// linked to before.
 		fixedJoint.connectedBody = rigidbody;
 		
 		//Massを変更
-		for(i = 0;i < meshRenderers.Length;i++){
-			subRigidbody = (Rigidbody)meshRenderers[i];
+		for(i = 0;i < bodies.Length;i++){
+			subRigidbody = (Rigidbody)bodies[i];
 			// Mass follows volume. Scale 2 multiplies mass by 8, and scale 0.5 divides it by 8.
 			subRigidbody.mass *= Mathf.Pow(theScale,3);
 		}
@@ -232,7 +232,7 @@ public class S_Prize : MonoBehaviour
 		pType = theType;
 		pHashIndex = theHashIndex;
 		Hashtable info = (Hashtable)gValueHolder.prizeTable[pHashIndex];
-		int texture = Convert.ToInt32(info["color"]);
+		int textureNum = Convert.ToInt32(info["color"]);
 		int kind;
 		float kindDegree;
 		if(pType == 0){
@@ -249,7 +249,7 @@ public class S_Prize : MonoBehaviour
 		}
 		
 		//テクスチャ変更
-		if(pType == 0) SetTexture(texture);
+		if(pType == 0) SetTexture(textureNum);
 		
 		//レイヤーを10に変更
 		foreach(Transform child in transform){
@@ -268,20 +268,20 @@ public class S_Prize : MonoBehaviour
 	/// are then destroyed, which Unity does at the end of the frame.
 	/// </summary>
 	public virtual void BecomeDummy(){
-		Component[] meshRenderers;
+		Component[] components;
 		int i;
-		meshRenderers = gameObject.GetComponentsInChildren<Rigidbody>();
-		for(i = 0;i < meshRenderers.Length;i++){
-			Rigidbody subRigidbody = (Rigidbody)meshRenderers[i];
+		components = gameObject.GetComponentsInChildren<Rigidbody>();
+		for(i = 0;i < components.Length;i++){
+			Rigidbody subRigidbody = (Rigidbody)components[i];
 			subRigidbody.isKinematic = true;
 			subRigidbody.detectCollisions = false;
 		}
 		rigidbody.isKinematic = true;
 		rigidbody.detectCollisions = false;
 		
-		meshRenderers = gameObject.GetComponentsInChildren<Collider>();
-		for(i = 0;i < meshRenderers.Length;i++){
-			Collider subCollider = (Collider)meshRenderers[i]; 
+		components = gameObject.GetComponentsInChildren<Collider>();
+		for(i = 0;i < components.Length;i++){
+			Collider subCollider = (Collider)components[i]; 
 			Destroy(subCollider);
 		}
 	}
@@ -289,9 +289,9 @@ public class S_Prize : MonoBehaviour
 	public virtual void SetTexture(int theTextureNum){
 		int i = 0;
 		for(i = 0;i < pChangeTextureChildren.Count;i++){
-			GameObject gMesh = pChangeTextureChildren[i];
-			S_ChangeTexture gMeshScript = gMesh.GetComponent<S_ChangeTexture>();
-			gMeshScript.SetTexture(theTextureNum);
+			GameObject mesh = pChangeTextureChildren[i];
+			S_ChangeTexture meshScript = mesh.GetComponent<S_ChangeTexture>();
+			meshScript.SetTexture(theTextureNum);
 		}
 	}
 	
@@ -320,10 +320,10 @@ public class S_Prize : MonoBehaviour
 	/// dynamic.
 	/// </summary>
 	public virtual void StopRotation(){
-		Component[] meshRenderers;
-		meshRenderers = gameObject.GetComponentsInChildren<Rigidbody>();
-		for(int i = 0;i < meshRenderers.Length;i++){
-			Rigidbody subRigidbody = (Rigidbody)meshRenderers[i];
+		Component[] bodies;
+		bodies = gameObject.GetComponentsInChildren<Rigidbody>();
+		for(int i = 0;i < bodies.Length;i++){
+			Rigidbody subRigidbody = (Rigidbody)bodies[i];
 			subRigidbody.angularVelocity = Vector3.zero;
 			subRigidbody.velocity = Vector3.zero;
 			subRigidbody.isKinematic = true;
@@ -355,33 +355,33 @@ public class S_Prize : MonoBehaviour
 		for(cnt = 0;cnt < pColliderChildren.Count;cnt++){
 			subCollider = pColliderChildren[cnt];
 			
-			bool turnOn = false;
+			bool disableCollisions = false;
 			if(subCollider.transform.position.y < 0){
-				turnOn = true;
+				disableCollisions = true;
 			}else if(subCollider.transform.position.z > gPrizeManager.maxZ){
-				turnOn = true;
+				disableCollisions = true;
 			}else if(subCollider.transform.position.z < gPrizeManager.minZ){
-				turnOn = true;
+				disableCollisions = true;
 			}else if(subCollider.transform.position.x < gPrizeManager.minX){
-				turnOn = true;
+				disableCollisions = true;
 			}else if(subCollider.transform.position.x > gPrizeManager.maxX){
-				turnOn = true;
+				disableCollisions = true;
 			}else if(subCollider.transform.position.y < 5
 				&& subCollider.transform.position.y > -5
 				&& subCollider.transform.position.z < gPrizeManager.maxZ_deposit
 				&& subCollider.transform.position.x > gPrizeManager.minX_deposit
 				&& subCollider.transform.position.x < gPrizeManager.maxX_deposit){
-				turnOn = true;
+				disableCollisions = true;
 			}
 			// Collision detection is set on the parent's body, so each collider object must sit
-			// directly under a rigidbody. This local shadows the component's own rigidbody.
-			Rigidbody rigidbody = subCollider.transform.parent.rigidbody;
-			if(rigidbody == null){
+			// directly under a rigidbody.
+			Rigidbody parentBody = subCollider.transform.parent.rigidbody;
+			if(parentBody == null){
 				print("プライズ：おっかしいね");
-			}else if(turnOn){
-				rigidbody.detectCollisions = false;
+			}else if(disableCollisions){
+				parentBody.detectCollisions = false;
 			}else{
-				rigidbody.detectCollisions = true;
+				parentBody.detectCollisions = true;
 			}
 		}
 	}
